@@ -4,7 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 
-using JaldeMex.Automation.SoMachineBasic.Common.CommonResources;
+using JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Resources;
 
 namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
 {

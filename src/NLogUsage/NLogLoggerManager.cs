@@ -1,5 +1,6 @@
 using NLog;
 using JaldeMex.Automation.SoMachineBasic.Common.CommonCore.Log;
+using ILogger = JaldeMex.Automation.SoMachineBasic.Common.CommonCore.Log.ILogger;
 
 namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.NLogUsage
 {
@@ -15,7 +16,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.NLogUsage
         protected override ILogger Found(System.Type parentType)
         {
             // The logger is named after the parent type.
-            return new NLogLogger(LogManager.GetCurrentClassLogger(parentType));
+            return new NLogLogger(LogManager.GetLogger(parentType.FullName));
         }
 
         protected override ILogger Found(string category)

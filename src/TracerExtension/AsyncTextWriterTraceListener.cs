@@ -100,6 +100,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
                 {
                     _workingThread = new Thread(WorkingThreadWorker);
                     _workingThread.Priority = ThreadPriority.Lowest;
+                    // A background thread: it never keeps the application alive.
+                    _workingThread.IsBackground = true;
                     // Only the first listener resets its event and creates the stop token; later
                     // listeners share the token.
                     _receivedEvent.Reset();
@@ -123,9 +125,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
                     _changedListner.Set();
                 }
             }
-            // base.WriteLine goes through this class's Write override, so the start line is queued
-            // like any other message.
-            base.WriteLine("Start Trace");
+            // The start line is queued like any other message, without waking the worker before the
+            // Writer is assigned: it is written with the next message, or at exit.
+            lock (_syncRoot) { _queuedMessages.Add("Start Trace\n"); }
         }
 
         protected override void Dispose(bool disposing)
@@ -178,7 +180,11 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
                 WaitHandle.WaitAny(waitHandlers.ToArray());
                 if (_doStop.IsCancellationRequested)
                 {
-                    CleanAll();
+                    // CleanAll waits for this under its lock: write what is still queued and stop.
+                    foreach (var listener in _runningListeners.Where(s => s.IsAlive).Select(s => s.Instance))
+                    {
+                        lock (listener._syncRoot) { listener.DoRealWrite(listener._queuedMessages); }
+                    }
                     _stopDone.Set();
                     return;
                 }
