@@ -116,12 +116,12 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonCore
                     i++;
                     if (!ExtensionChars.TryGetValue(bytes[i], out decoded))
                     {
-                        decoded = bytes[i] < DefaultAlphabet.Length ? DefaultAlphabet[bytes[i]] : '?';
+                        decoded = DefaultChar(bytes[i]);
                     }
                 }
                 else
                 {
-                    decoded = bytes[i] < DefaultAlphabet.Length ? DefaultAlphabet[bytes[i]] : '?';
+                    decoded = DefaultChar(bytes[i]);
                 }
 
                 if (chars != null)
@@ -133,6 +133,11 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonCore
             }
 
             return charIndex - start;
+        }
+
+        private static char DefaultChar(byte code)
+        {
+            return code < DefaultAlphabet.Length ? DefaultAlphabet[code] : '?';
         }
 
         public override int GetMaxByteCount(int charCount)
