@@ -115,6 +115,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
 
             var exit = Task.Run(() => LifecycleObserver.NotifyExiting());
             Assert.True(exit.Wait(TimeSpan.FromSeconds(30)));
+            // The listener list holds weak references: as a source would, the test keeps it alive.
+            GC.KeepAlive(listener);
             var worker = (Thread)typeof(AsyncTextWriterTraceListener).GetField("_workingThread", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             Assert.False(worker.IsAlive);
 
