@@ -103,20 +103,25 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
         public void AsyncListenerWritesItsQueueAndStopsAtExit()
         {
             var file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "async", "trace.log");
-            if (File.Exists(file))
-            {
-                File.Delete(file);
-            }
+            var laterFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "async", "later.log");
+            File.Delete(file);
+            File.Delete(laterFile);
 
             var listener = new AsyncTextWriterTraceListener(Path.Combine("async", "trace.log"));
             listener.WriteLine("first");
             listener.Write(" ");
             listener.WriteLine("second");
 
+            // A listener made once the worker writes for the first one must not break the exit.
+            Assert.True(SpinWait.SpinUntil(() => ReadShared(file).Contains("second\n"), TimeSpan.FromSeconds(30)));
+            var later = new AsyncTextWriterTraceListener(Path.Combine("async", "later.log"));
+            later.WriteLine("third");
+
             var exit = Task.Run(() => LifecycleObserver.NotifyExiting());
             Assert.True(exit.Wait(TimeSpan.FromSeconds(30)));
-            // The listener list holds weak references: as a source would, the test keeps it alive.
+            // The listener list holds weak references: as a source would, the test keeps them alive.
             GC.KeepAlive(listener);
+            GC.KeepAlive(later);
             var worker = (Thread)typeof(AsyncTextWriterTraceListener).GetField("_workingThread", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             Assert.False(worker.IsAlive);
 
@@ -124,6 +129,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
             Assert.Contains("Start Trace\n", text);
             Assert.True(text.IndexOf("Start Trace\n") < text.IndexOf("first\n"));
             Assert.True(text.IndexOf("first\n") < text.IndexOf("second\n"));
+            Assert.Contains("Start Trace\nthird\n", ReadShared(laterFile));
         }
     }
 }

@@ -193,8 +193,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
                 // change the list is just rebuilt.
                 if (_changedListner.IsSet == false)
                 {
-                    // Ok data somewhere for dequeue
-                    foreach (var listener in _runningListeners.Where(s => s.IsAlive).Select(s => s.Instance))
+                    // Ok data somewhere for dequeue. DoDequeue stays until the exit call, so a copy
+                    // is enumerated: listeners added or disposed meanwhile change the list.
+                    foreach (var listener in _runningListeners.ToArray().Where(s => s.IsAlive).Select(s => s.Instance))
                     {
                         listener.DoDequeue();
                     }
