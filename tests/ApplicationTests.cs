@@ -36,7 +36,10 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
         [Fact]
         public void PathsFollowTheSettingsAndTheirDefaults()
         {
-            Assert.EndsWith(Path.Combine("JaldeMex", "EcoStruxure Machine Expert - Basic"), ApplicationPathHelper.GetApplicationDataPath());
+            var appFolder = Path.GetFileName(ApplicationPathHelper.GetCommonPath());
+            Assert.NotEmpty(appFolder);
+            Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "JaldeMex", appFolder), ApplicationPathHelper.GetCommonPath());
+            Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "JaldeMex", appFolder), ApplicationPathHelper.GetApplicationDataPath());
             Assert.Equal(Path.Combine(ApplicationPathHelper.GetCommonPath(), "logs"), ApplicationPathHelper.GetApplicationLogsPath());
             Assert.True(Directory.Exists(ApplicationPathHelper.GetApplicationLogsPath()));
 
