@@ -49,14 +49,11 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         public static IEnumerable<string> PrintCallstack(int frameCountToPrint, int skipFrames = 1, bool isRemoveCarriageReturn = true, bool isIndent = true)
         {
             List<string> frameList = new List<string>();
-            // Skips one frame, so this method itself is never listed. The skipFrames argument is
-            // not used to skip frames.
+            // Skips skipFrames frames, so with 1 this method itself is never listed.
             var stackTrace =
-                new StackTrace(1, true);
+                new StackTrace(skipFrames, true);
             bool isFirstFrame = false;
             int printedframeCount = 0;
-            // With frameCountToPrint = 2, three frames are added before the loop breaks, because
-            // the check happens after the add.
             foreach (StackFrame stackFrame in stackTrace.GetFrames())
             {
                 if (isIndent && !isFirstFrame)
@@ -74,7 +71,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
 
                 frameList.Add(stackframeString);
 
-                if (++printedframeCount > frameCountToPrint)
+                if (++printedframeCount >= frameCountToPrint)
                 {
                     break;
                 }

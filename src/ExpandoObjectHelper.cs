@@ -50,23 +50,23 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
 
                     foreach (var group in orderedGroups)
                     {
-                        // A new list starts whenever the name changes. This relies on the ordering
-                        // above: if two names have the same count, their elements can interleave,
-                        // and then the lists get split.
+                        // When the name changes, the list already stored under that name goes on:
+                        // two names with the same count can interleave in document order.
                         if (group.Name.LocalName != previousName)
                         {
-                            list = new List<object>();
+                            object existing;
+                            ((IDictionary<string, object>)subList).TryGetValue(group.Name.LocalName, out existing);
+                            list = existing as List<object> ?? new List<object>();
                             previousName = group.Name.LocalName;
                         }
 
-                        if (group.HasElements ||
+                        if (group.HasElements || node.Elements(group.Name.LocalName).Count() > 1 ||
                             (_knownLists != null && _knownLists.Contains(group.Name.LocalName)))
                         {
                             // The list is passed as the parent, so AddProperty appends each child
                             // value to it and ignores the name.
                             Parse(list, group);
-                            // This runs once per element, reassigning the same list under the same
-                            // key, so the last assignment wins.
+                            // This runs once per element, storing the same list under the same key.
                             AddProperty(subList, group.Name.LocalName, list);
                         }
                         else

@@ -131,15 +131,14 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         #region IComparer<string> Members
         public int Compare(string x, string y)
         {
-            // A null on either side compares as equal, so nulls do not get a consistent place in
-            // the order.
+            // A null sorts before any string.
             if (x == null)
             {
-                return 0;
+                return y == null ? 0 : -1;
             }
             if (y == null)
             {
-                return 0;
+                return 1;
             }
             int len1 = x.Length;
             int len2 = y.Length;

@@ -76,7 +76,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
 
             // Mono's frames carry no CRLF, so the carriage return is kept here.
             var part = DebugHelper.PrintCallstack(2, 1, false).ToList();
-            Assert.Equal(3, part.Count);
+            Assert.Equal(2, part.Count);
             Assert.Contains(nameof(CallstackListsTheCallers), part[0]);
         }
 

@@ -115,7 +115,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
             names.Sort(new StringSorter());
             Assert.Equal(new[] { "Item1", "item", "item1", "item2", "item2b", "item10" }, names);
             Assert.True(new StringSorter().Compare("item02", "item2") > 0);
-            Assert.Equal(0, new StringSorter().Compare(null, "a"));
+            Assert.True(new StringSorter().Compare(null, "a") < 0);
         }
 
         [Fact]
@@ -230,6 +230,13 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
             dynamic known = new ExpandoObject();
             ExpandoObjectHelper.Parse(known, XElement.Parse("<Project><Device><Ref>A</Ref></Device></Project>"), new List<string> { "Device" });
             Assert.Single((List<object>)((IDictionary<string, object>)known.Project)["Device"]);
+
+            // Repeated text-only elements become lists too, also when two names alternate.
+            dynamic io = new ExpandoObject();
+            ExpandoObjectHelper.Parse(io, XElement.Parse("<Io><In>1</In><Out>2</Out><In>3</In><Out>4</Out></Io>"));
+            var channels = (IDictionary<string, object>)io.Io;
+            Assert.Equal(new object[] { "1", "3" }, (List<object>)channels["In"]);
+            Assert.Equal(new object[] { "2", "4" }, (List<object>)channels["Out"]);
         }
 
         [Fact]
