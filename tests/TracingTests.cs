@@ -74,6 +74,20 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
             TracerManager.EnableTracer("Other");
             Assert.True(TracerManager.IsTraceEnabled("Other"));
             Assert.Throws<ArgumentNullException>(() => TracerManager.Get(" "));
+
+            // Two threads asking at once for the same new name get the same tracer.
+            int arrived = 0;
+            var both = Enumerable.Range(0, 2).Select(t => Task.Factory.StartNew(() => Enumerable.Range(0, 1000).Select(i =>
+            {
+                Interlocked.Increment(ref arrived);
+                while (Volatile.Read(ref arrived) < 2 * (i + 1))
+                {
+                }
+
+                return TracerManager.Get("Parallel" + i);
+            }).ToList(), TaskCreationOptions.LongRunning)).ToArray();
+            Assert.True(Task.WaitAll(both, TimeSpan.FromSeconds(30)));
+            Assert.Equal(both[0].Result, both[1].Result);
         }
 
         private static void CheckTracingOff()
@@ -114,15 +128,17 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
 
             // A listener made once the worker writes for the first one must not break the exit.
             Assert.True(SpinWait.SpinUntil(() => ReadShared(file).Contains("second\n"), TimeSpan.FromSeconds(30)));
-            var later = new AsyncTextWriterTraceListener(Path.Combine("async", "later.log"));
+            var later = new AsyncTextWriterTraceListener(Path.Combine("async", "later.log"), "later");
             later.WriteLine("third");
+            // Each listener's queue is written as it comes, not only at exit.
+            Assert.True(SpinWait.SpinUntil(() => ReadShared(laterFile).Contains("third\n"), TimeSpan.FromSeconds(30)));
 
+            var worker = (Thread)typeof(AsyncTextWriterTraceListener).GetField("_workingThread", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             var exit = Task.Run(() => LifecycleObserver.NotifyExiting());
             Assert.True(exit.Wait(TimeSpan.FromSeconds(30)));
             // The listener list holds weak references: as a source would, the test keeps them alive.
             GC.KeepAlive(listener);
             GC.KeepAlive(later);
-            var worker = (Thread)typeof(AsyncTextWriterTraceListener).GetField("_workingThread", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             Assert.False(worker.IsAlive);
 
             var text = ReadShared(file);

@@ -168,8 +168,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
                 // collected.
                 var waitHandlers = new List<WaitHandle>();
 
-                // Build for current handle to wait on
-                foreach (var listener in _runningListeners.Where(s => s.IsAlive).Select(s => s.Instance))
+                // Build for current handle to wait on, from a copy: listeners may be added or disposed
+                foreach (var listener in _runningListeners.ToArray().Where(s => s.IsAlive).Select(s => s.Instance))
                 {
                     waitHandlers.Add(listener._receivedEvent.WaitHandle);
                 }
@@ -193,9 +193,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
                 // change the list is just rebuilt.
                 if (_changedListner.IsSet == false)
                 {
-                    // Ok data somewhere for dequeue. DoDequeue stays until the exit call, so a copy
-                    // is enumerated: listeners added or disposed meanwhile change the list.
-                    foreach (var listener in _runningListeners.ToArray().Where(s => s.IsAlive).Select(s => s.Instance))
+                    // Ok data somewhere for dequeue: each listener whose event is set is drained in
+                    // turn, from a copy, as listeners added or disposed meanwhile change the list.
+                    foreach (var listener in _runningListeners.ToArray().Where(s => s.IsAlive).Select(s => s.Instance).Where(l => l._receivedEvent.IsSet))
                     {
                         listener.DoDequeue();
                     }
@@ -228,7 +228,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
                 _doStop = null;
 
                 _changedListner.Dispose();
-                _changedListner = null;
+                // A listener made after this starts a new worker.
+                _changedListner = new ManualResetEventSlim(false);
+                _workingThread = null;
 
                 _runningListeners.Clear();
                 // Drops the last reference to the subscriber that holds the CleanAll delegate.
@@ -243,8 +245,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
             {
                 try
                 {
-                    // Blocks until this listener's event is set or the shared token is cancelled;
-                    // the loop keeps this listener's queue draining until the token is cancelled.
+                    // The event is set when the worker calls this, so only a cancelled token stops
+                    // the wait; the loop goes on while more messages come in.
                     _receivedEvent.Wait(_doStop.Token);
                     _receivedEvent.Reset();
                 }
@@ -268,7 +270,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
 
                 }
             }
-            while (_doStop.IsCancellationRequested == false);
+            while (_receivedEvent.IsSet && _doStop.IsCancellationRequested == false);
             DoRealWrite(new[] { "Stop DoDequeue" });
         }
 

@@ -1,6 +1,7 @@
 namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
 {
     using System;
+    using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Configuration;
     using System.Diagnostics.CodeAnalysis;
@@ -39,9 +40,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
         private static readonly Dictionary<string, Tracer> _cachedTraceSources = Builder();
 
         /// <summary>
-        /// The trace attribute cache
+        /// The trace attribute cache, read without the lock
         /// </summary>
-        private static readonly Dictionary<Type, string> _tracerAttributeCache = new Dictionary<Type, string>();
+        private static readonly ConcurrentDictionary<Type, string> _tracerAttributeCache = new ConcurrentDictionary<Type, string>();
 
         /// <summary>
         /// The default
@@ -128,12 +129,15 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
         {
             // An unknown name counts as disabled here; unlike Get(string), this check never
             // creates a tracer.
-            if (_cachedTraceSources == null || _cachedTraceSources.Count == 0 || !_cachedTraceSources.ContainsKey(tracerName))
+            lock (_syncRoot)
             {
-                return false;
-            }
+                if (_cachedTraceSources == null || _cachedTraceSources.Count == 0 || !_cachedTraceSources.ContainsKey(tracerName))
+                {
+                    return false;
+                }
 
-            return _cachedTraceSources[tracerName].TraceEnabled; 
+                return _cachedTraceSources[tracerName].TraceEnabled; 
+            }
         }
 
         /// <summary>
@@ -220,15 +224,17 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.TracerExtension
                     throw new ArgumentNullException("tracerName");
                 }
 
-                if (_cachedTraceSources.Count == 0 || !_cachedTraceSources.ContainsKey(tracerName))
+                lock (_syncRoot)
                 {
-                    // Unknown names are added on first request, so after start-up the cache holds
-                    // both configured sources and those created on demand. This write takes no
-                    // lock.
-                    _cachedTraceSources.Add(tracerName, InitializeNewTracer(tracerName));
-                }
+                    if (_cachedTraceSources.Count == 0 || !_cachedTraceSources.ContainsKey(tracerName))
+                    {
+                        // Unknown names are added on first request, so after start-up the cache
+                        // holds both configured sources and those created on demand, under the lock.
+                        _cachedTraceSources.Add(tracerName, InitializeNewTracer(tracerName));
+                    }
 
-                return _cachedTraceSources[tracerName];
+                    return _cachedTraceSources[tracerName];
+                }
             }
 
             return new NullTracer();
