@@ -98,12 +98,10 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", Justification = "Extension method")]
         public static void LogErrorWithDump<T>(this T parent, string message, params object[] arguments)
         {
-            // This passes message and arguments straight through, so it behaves like LogError and
-            // not like the other WithDump variants.
             ILogger logger = LoggerManager.Get<T>();
             if (logger != null && logger.IsErrorEnabled)
             {
-                logger.LogError(message, arguments);
+                logger.LogError(LogMessageBuilder.Build(message, arguments));
             }
         }
         #endregion
@@ -183,9 +181,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
             {
                 if (whatTodo == null)
                 {
-                    // This calls the WithDump extension on the ILogger itself, so the logger is
-                    // resolved for type ILogger and not for T.
-                    whatTodo = (l, m) => l.LogDebugWithDump(m);
+                    // The message is already built with its arguments dumped, and l is the logger
+                    // of T.
+                    whatTodo = (l, m) => l.LogDebug(m);
                 }
                 return new WatcherFixedMessageDisposable<T>(whatTodo, message, arguments);
             }
@@ -215,7 +213,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
             {
                 if (whatTodo == null)
                 {
-                    whatTodo = (l, m) => l.LogInfoWithDump(m);
+                    whatTodo = (l, m) => l.LogInfo(m);
                 }
                 return new WatcherFixedMessageDisposable<T>(whatTodo, message, arguments);
             }
@@ -245,7 +243,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
             {
                 if (whatTodo == null)
                 {
-                    whatTodo = (l, m) => l.LogWarnWithDump(m);
+                    whatTodo = (l, m) => l.LogWarn(m);
                 }
                 return new WatcherFixedMessageDisposable<T>(whatTodo, message, arguments);
             }

@@ -98,12 +98,17 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
             {
             }
 
+            using (this.LogDurationWarnWithDump("store {0}", new[] { 3 }))
+            {
+            }
+
             var logs = _target.Logs;
-            Assert.Equal(3, logs.Count);
+            Assert.Equal(4, logs.Count);
             Assert.Matches(@"^Info\|.*\|Duration \d+ ms-load 7- Start \S+", logs[0]);
             Assert.Matches(@"^Warn\|.*\|Duration \d+ ms-save \[1, 2\]- Start \S+", logs[1]);
-            // The WithDump form hands the line to the logger of ILogger.
-            Assert.Matches(@"^Info\|<ESMEB>\.Common\.CommonCore\.Log\.ILogger\|.*\|Duration \d+ ms-check- Start \S+", logs[2]);
+            // The WithDump forms hand the line to the logger of the caller's type too.
+            Assert.Matches(@"^Info\|<ESMEB>\.Common\.CommonHelper\.Tests\.LoggingTests\|.*\|Duration \d+ ms-check- Start \S+", logs[2]);
+            Assert.Matches(@"^Warn\|<ESMEB>\.Common\.CommonHelper\.Tests\.LoggingTests\|.*\|Duration \d+ ms-store \[3\]- Start \S+", logs[3]);
         }
 
         [Fact]
@@ -135,7 +140,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.Tests
 
             _target.Logs.Clear();
             logger.LogWarn("{0}\n\nafter the blank line", new string('x', 2000));
-            Assert.Equal(new[] { new string('x', 2000) }, Messages);
+            Assert.Equal(new[] { new string('x', 2000), string.Empty, "after the blank line" }, Messages);
 
             _target.Logs.Clear();
             logger.LogDebug("hidden");

@@ -112,9 +112,8 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper.NLogUsage
                 using (var stringReader = new StringReader(input))
                 {
                     string truncateLine = stringReader.ReadLine();
-                    // A blank or whitespace line ends the output, so text after the first empty
-                    // line of a long message is dropped.
-                    while (!string.IsNullOrWhiteSpace(truncateLine))
+                    // Every line is sent, blank ones included, until the end of the text.
+                    while (truncateLine != null)
                     {
                         // The text is passed as an already formatted message with null args so
                         // that braces in it are not re-parsed.
