@@ -21,7 +21,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
             ILogger logger = LoggerManager.Get<T>();
             if (logger != null && logger.IsDebugEnabled)
             {
-                LoggerManager.Get<T>().LogDebug(message, arguments);
+                logger.LogDebug(message, arguments);
             }
         }
 
@@ -158,17 +158,11 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", Justification = "Extension method")]
         public static IDisposable LogDurationDebug<T>(this T parent, string message, params object[] arguments)
         {
-            Action<ILogger, string> whatTodo = null;
             // Unlike the plain log methods, this dereferences the logger without a null check, so
             // a null logger throws here.
             if (LoggerManager.Get<T>().IsDebugEnabled)
             {
-                // whatTodo is always null at this point, so the lambda is always assigned.
-                if (whatTodo == null)
-                {
-                    whatTodo = (l, m) => l.LogDebug(m);
-                }
-                return new WatcherFixedMessageDisposable<T>(whatTodo, message, arguments);
+                return new WatcherFixedMessageDisposable<T>((l, m) => l.LogDebug(m), message, arguments);
             }
             return new EmptyDisposable();
         }
@@ -176,16 +170,11 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", Justification = "Extension method")]
         public static IDisposable LogDurationDebugWithDump<T>(this T parent, string message, params object[] arguments)
         {
-            Action<ILogger, string> whatTodo = null;
             if (LoggerManager.Get<T>().IsDebugEnabled)
             {
-                if (whatTodo == null)
-                {
-                    // The message is already built with its arguments dumped, and l is the logger
-                    // of T.
-                    whatTodo = (l, m) => l.LogDebug(m);
-                }
-                return new WatcherFixedMessageDisposable<T>(whatTodo, message, arguments);
+                // The message is already built with its arguments dumped, and l is the logger
+                // of T.
+                return new WatcherFixedMessageDisposable<T>((l, m) => l.LogDebug(m), message, arguments);
             }
             return new EmptyDisposable();
         }
@@ -193,14 +182,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", Justification = "Extension method")]
         public static IDisposable LogDurationInfo<T>(this T parent, string message, params object[] arguments)
         {
-            Action<ILogger, string> whatTodo = null;
             if (LoggerManager.Get<T>().IsInfoEnabled)
             {
-                if (whatTodo == null)
-                {
-                    whatTodo = (l, m) => l.LogInfo(m);
-                }
-                return new WatcherFixedMessageDisposable<T>(whatTodo, message, arguments);
+                return new WatcherFixedMessageDisposable<T>((l, m) => l.LogInfo(m), message, arguments);
             }
             return new EmptyDisposable();
         }
@@ -208,14 +192,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", Justification = "Extension method")]
         public static IDisposable LogDurationInfoWithDump<T>(this T parent, string message, params object[] arguments)
         {
-            Action<ILogger, string> whatTodo = null;
             if (LoggerManager.Get<T>().IsInfoEnabled)
             {
-                if (whatTodo == null)
-                {
-                    whatTodo = (l, m) => l.LogInfo(m);
-                }
-                return new WatcherFixedMessageDisposable<T>(whatTodo, message, arguments);
+                return new WatcherFixedMessageDisposable<T>((l, m) => l.LogInfo(m), message, arguments);
             }
             return new EmptyDisposable();
         }
@@ -223,14 +202,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", Justification = "Extension method")]
         public static IDisposable LogDurationWarn<T>(this T parent, string message, params object[] arguments)
         {
-            Action<ILogger, string> whatTodo = null;
             if (LoggerManager.Get<T>().IsWarnEnabled)
             {
-                if (whatTodo == null)
-                {
-                    whatTodo = (l, m) => l.LogWarn(m);
-                }
-                return new WatcherFixedMessageDisposable<T>(whatTodo, message, arguments);
+                return new WatcherFixedMessageDisposable<T>((l, m) => l.LogWarn(m), message, arguments);
             }
             return new EmptyDisposable();
         }
@@ -238,14 +212,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", Justification = "Extension method")]
         public static IDisposable LogDurationWarnWithDump<T>(this T parent, string message, params object[] arguments)
         {
-            Action<ILogger, string> whatTodo = null;
             if (LoggerManager.Get<T>().IsWarnEnabled)
             {
-                if (whatTodo == null)
-                {
-                    whatTodo = (l, m) => l.LogWarn(m);
-                }
-                return new WatcherFixedMessageDisposable<T>(whatTodo, message, arguments);
+                return new WatcherFixedMessageDisposable<T>((l, m) => l.LogWarn(m), message, arguments);
             }
             return new EmptyDisposable();
         }
