@@ -66,13 +66,13 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         public static double ConvertFahrenheitToCelcius(double fahrenheit)
         {
             // For example 212 °F gives (212 - 32) * 5 / 9 = 100 °C.
-            return (double) (fahrenheit - 32)*5/9;
+            return (fahrenheit - 32)*5/9;
         }
 
         public static double ConvertCelciusToFahrenheit(double celcius)
         {
             // For example 100 °C gives 100 * 9 / 5 + 32 = 212 °F.
-            return (double) celcius*9/5 + 32;
+            return celcius*9/5 + 32;
         }
 
         public static double ConvertKelvinToFahrenheit(double kelvin)
