@@ -24,7 +24,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
                 _knownLists = knownLists;
             }
 
-            var groups = from elt in node.Elements().Cast<XElement>() select elt;
+            var groups = node.Elements();
             // Children are sorted so the most repeated element name comes first. OrderByDescending
             // is stable, so elements with equal counts keep document order.
             var orderedGroups = groups.OrderByDescending((elt) => node.Elements(elt.Name.LocalName).Count());
@@ -37,7 +37,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
                 bool foundKnownList = false;
                 if (_knownLists != null && _knownLists.Count > 0)
                 {
-                    foundKnownList = (from el in node.Elements().Cast<XElement>()
+                    foundKnownList = (from el in node.Elements()
                                       where _knownLists.Contains(el.Name.LocalName)
                                       select el).Any();
                 }
