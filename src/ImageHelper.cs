@@ -16,12 +16,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Common.CommonHelper
         /// <returns>Hash of the Image</returns>
         public static byte[] ShaHash(Image image)
         {
-            // This one-byte array only supplies the byte[] target type; the converter's result
-            // replaces it.
-            byte[] bytes = new byte[1];
             // ImageConverter saves the image in its own raw format. Equal pixels with different
             // encodings can therefore hash differently.
-            bytes = (byte[])new ImageConverter().ConvertTo(image, bytes.GetType());
+            var bytes = (byte[])new ImageConverter().ConvertTo(image, typeof(byte[]));
 
             if (bytes != null)
             {
